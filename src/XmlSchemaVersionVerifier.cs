@@ -126,7 +126,7 @@ namespace NationalInstruments.PinMapFramework
                         // EndsWith matches the name with any prefix, e.g. "ns:PinMap" matches
                         // "PinMap"; it is ordinal and case sensitive, and a root that does not
                         // match passes as valid.
-                        if (xmlReader.Name.EndsWith(VersionedElement))
+                        if (xmlReader.Name.EndsWith(VersionedElement, StringComparison.Ordinal))
                         {
                             string schemaVersion = xmlReader.GetAttribute("schemaVersion");
                             // The line number is that of the root element, where the attribute

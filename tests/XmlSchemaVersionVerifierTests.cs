@@ -75,6 +75,9 @@ namespace NationalInstruments.PinMapFramework.Tests
         {
             Assert.True(mVerifier.ValidateSchemaVersion(new StringReader("<PinMapping schemaVersion=\"2.0\"/>"), out string errorMessage));
             Assert.Null(errorMessage);
+            // A culture comparison would ignore the trailing tatweel and take this root for PinMap.
+            Assert.True(mVerifier.ValidateSchemaVersion(new StringReader("<PinMap\u0640 schemaVersion=\"2.0\"/>"), out errorMessage));
+            Assert.Null(errorMessage);
             Assert.True(mVerifier.ValidateSchemaVersion(new StringReader("<PinMap schemaVersion=\"2.0\""), out errorMessage));
             Assert.Null(errorMessage);
         }
