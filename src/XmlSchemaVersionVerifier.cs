@@ -139,8 +139,7 @@ namespace NationalInstruments.PinMapFramework
                                 {
                                     // You should ALWAYS create an XML file with a string schemaVersion attribute.
                                     isValid = false;
-                                    string xmlSchemaVersionErrorMessage = MissingXmlSchemaVersionErrorMessage;
-                                    errorMessage = string.Format(XmlValidationErrorMessage, lineNum, xmlSchemaVersionErrorMessage);
+                                    errorMessage = string.Format(XmlValidationErrorMessage, lineNum, MissingXmlSchemaVersionErrorMessage);
                                 }
                             }
                             else if (!IsSupportedSchemaVersion(schemaVersion))
