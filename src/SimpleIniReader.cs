@@ -28,7 +28,7 @@ namespace NationalInstruments.PinMapFramework
         }
 
         /// <summary>
-        /// Constructor that accepts the complete ini file contents, as a a loaded string
+        /// Constructor that accepts the complete ini file contents, as a loaded string
         /// array, and reads the key-value pairs from that array,
         /// to an internal dictionary.
         /// </summary>
